@@ -85,7 +85,7 @@ public class GameUIController : MonoBehaviour
         {          
             _raceFinished = true;
             timer.gameObject.SetActive(true);
-            timer1.text = "You win";
+            timer.text = "You win";
             laps.text = "Laps: " + 3 + "/3";
             audio.clip = soundWin;
             audio.Play();
@@ -98,7 +98,7 @@ public class GameUIController : MonoBehaviour
         {
             _raceFinished = true;
             timer1.gameObject.SetActive(true);
-            timer.text = "You lose";
+            timer1.text = "You lose";
             GameController.gamePaused = true;
             audio.clip = soundFail;
             laps.text = "Laps: " + 3 + "/3";
