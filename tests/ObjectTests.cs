@@ -8,7 +8,7 @@ public class ObjectTests : SceneTest
     public void InitMakesOneCopyOfItsPrefabEachTimeItWakes()
     {
         Load("game");
-        Assert.Single(Engine.Components.Where(c => c.gameObject.name == "InitPrefab"));
+        Assert.Single(Engine.Components, c => c.gameObject.name == "InitPrefab");
         Object.Instantiate(Find<init>().gameObject);
         Assert.Equal(2, Engine.Components.Count(c => c.gameObject.name == "InitPrefab"));
     }
