@@ -1,6 +1,7 @@
 // The host's part, in place of the engine's player: loads the scenes, turns each typed line into a
 // button press or into the physics' part of driving, runs a frame and prints what a player would see.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -118,7 +119,7 @@ public static class Program
         }
     }
 
-    static void Line(string label, System.Collections.Generic.IEnumerable<string> items)
+    static void Line(string label, IEnumerable<string> items)
     {
         if (items.Any())
         {

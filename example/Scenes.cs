@@ -49,8 +49,8 @@ public static class Scenes
         {
             Sphere(Add<CheckPoint>("Point" + i, path.transform, points[i]), 3, true).pointIndex = i;
         }
-        Sphere(Make("Terrain", null, new Vector3(0, -10000, 0)), 10000).tag = "Terrain";
-        Sphere(Make("Rock", null, new Vector3(42, 0, 62)), 1.5f);
+        Sphere(Make("Terrain", null, new Vector3(0, -10000, 0)).transform, 10000).gameObject.tag = "Terrain";
+        Sphere(Make("Rock", null, new Vector3(42, 0, 62)).transform, 1.5f);
 
         var screens = Add<ScreensController>("ScreensController");
         screens.menuUICamera = Add<Camera>("MenuCamera", null, new Vector3(0, 5, -20));
@@ -120,7 +120,7 @@ public static class Scenes
     {
         var truck = new GameObject("PlayerTruck") { asset = true };
         truck.AddComponent<Rigidbody>();
-        Sphere(truck, 1.5f);
+        Sphere(truck.transform, 1.5f);
         var car = truck.AddComponent<CarController>();
         car.wheelRearLeft = truck.AddComponent<WheelCollider>();
         car.wheelRearRight = truck.AddComponent<WheelCollider>();
@@ -155,10 +155,9 @@ public static class Scenes
         return go;
     }
 
-    static T Sphere<T>(T owner, float radius, bool trigger = false) where T : Object
+    static T Sphere<T>(T owner, float radius, bool trigger = false) where T : Component
     {
-        var go = owner as GameObject ?? ((Component)(Object)owner).gameObject;
-        var sphere = go.AddComponent<SphereCollider>();
+        var sphere = owner.gameObject.AddComponent<SphereCollider>();
         sphere.radius = radius;
         sphere.isTrigger = trigger;
         return owner;
