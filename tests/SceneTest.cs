@@ -18,7 +18,7 @@ public abstract class SceneTest
         PlayerPrefs.Load(Path.GetTempFileName());
         Time.time = 0;
         Time.timeScale = 1;
-        Input.acceleration = Vector3.zero;
+        Input.acceleration = default;
         GameController.currentTrackIndex = GameController.maxTrackIndex = GameController.currentTruckIndex = 0;
         GameController.verticalAxis = 0;
         GameController.haveVerticalAxisInput = GameController.haveBreakAxis = GameController.gamePaused = false;
