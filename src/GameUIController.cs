@@ -153,6 +153,7 @@ public class GameUIController : MonoBehaviour
         }
         playerPosition = GameController.truck.GetComponent<PositionController>();
         _raceFinished = false;
+        timer1.gameObject.SetActive(false);
         Coroutiner.StartCoroutine(StartTimerCoroutine());
     }
 

@@ -76,13 +76,14 @@ public class ScreensController : MonoBehaviour
         var time = 0f;
         while (time < animTime)
         {
-            // The final frame stops just short of the target; the last pose is reached only in the
-            // loop.
             target.position = Vector3.Lerp(startPos, finPos, time/animTime);
             target.rotation = Quaternion.Lerp(startRotation, finRotation, time / animTime);
             time += Time.deltaTime;
             yield return 0;
         }
+        // The loop ends just short of the target, so the last pose is set here.
+        target.position = finPos;
+        target.rotation = finRotation;
         OnComplete();
     }
 
@@ -94,6 +95,7 @@ public class ScreensController : MonoBehaviour
         GameController.haveVerticalAxisInput = false;
         // Clears any throttle still held so the next race starts without input.
         GameController.verticalAxis = 0;
+        gameUIController.StopChangeVerticalAxis();
 	}
     public void SelectTrack(int index)
     {

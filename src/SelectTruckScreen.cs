@@ -29,7 +29,7 @@ public class SelectTruckScreen : MonoBehaviour
             trucks[i].SetActive(false);     
         }
         // Clamps at the last truck; there stats are not regenerated.
-        if (GameController.currentTruckIndex >= trucks.Length-1)
+        if (GameController.currentTruckIndex > trucks.Length-1)
         {
             GameController.currentTruckIndex = trucks.Length - 1;
         }

@@ -74,6 +74,8 @@ public class RaceTests : SceneTest
         Assert.Contains("Sound: fail", output.ToString());
         Assert.Equal(0, GameController.maxTrackIndex);
         Assert.True(Find<ScreensController>().pauseScreen.activeSelf);
+        Run("ScreensController.Restart");
+        Assert.False(ui.timer1.gameObject.activeSelf);
     }
 
     [Fact]
