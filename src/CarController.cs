@@ -65,8 +65,8 @@ public class CarController : MonoBehaviour
 		    // decelerationSpeed as a light brake.
 		    if (GameController.haveBreakAxis)
 		    {
-                wheelRearRight.brakeTorque = (float) (maxTorque*2);
-                wheelRearLeft.brakeTorque = (float) (maxTorque*2);
+                wheelRearRight.brakeTorque = maxTorque*2;
+                wheelRearLeft.brakeTorque = maxTorque*2;
 		    }
 		    else if (!GameController.haveVerticalAxisInput)
 		    {
