@@ -17,7 +17,7 @@ public static class GameController
     public static bool haveBreakAxis = false;
 
     /// <summary>
-    /// Per-track bot speeds; the index is presumably the track.
+    /// Per-track bot speeds, indexed by currentTrackIndex.
     /// </summary>
     public static int[] botsSpeed = new []{25, 30, 35};
 
